@@ -1,0 +1,6 @@
+using Zenject;
+
+namespace QuickGolf
+{
+    public class SignalThemeBuy : Signal<SignalThemeBuy> {}
+}
