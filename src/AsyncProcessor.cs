@@ -1,0 +1,8 @@
+using UnityEngine;
+
+namespace QuickGolf
+{
+    public class AsyncProcessor : MonoBehaviour
+    {
+    }
+}

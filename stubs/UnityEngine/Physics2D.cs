@@ -1,0 +1,58 @@
+// Stand-in for the engine's 2D physics components: plain holders, no simulation.
+namespace UnityEngine
+{
+    public enum ForceMode2D
+    {
+        Force,
+        Impulse
+    }
+
+    public class Rigidbody2D : Component
+    {
+        public Vector2 velocity { get; set; }
+        public float drag { get; set; }
+        public float mass { get; set; } = 1f;
+        public float gravityScale { get; set; } = 1f;
+        public bool simulated { get; set; } = true;
+        public bool isKinematic { get; set; }
+
+        public void AddForce(Vector2 force, ForceMode2D mode = ForceMode2D.Force)
+        {
+            velocity += force / mass * (mode == ForceMode2D.Impulse ? 1f : Time.fixedDeltaTime);
+        }
+    }
+
+    public class Collider2D : Behaviour
+    {
+        public bool isTrigger { get; set; }
+        public PhysicsMaterial2D sharedMaterial { get; set; }
+    }
+
+    public class CircleCollider2D : Collider2D
+    {
+        public float radius { get; set; } = 0.5f;
+    }
+
+    public class BoxCollider2D : Collider2D
+    {
+        public Vector2 size { get; set; } = new Vector2(1f, 1f);
+    }
+
+    public class Collision2D
+    {
+        /// <summary>HOST: a hit with that collider.</summary>
+        public Collision2D(Collider2D collider)
+        {
+            this.collider = collider;
+        }
+
+        public Collider2D collider { get; private set; }
+    }
+
+    /// <summary>Fields, so a .physicsMaterial2D file (JSON) fills them.</summary>
+    public class PhysicsMaterial2D : Object
+    {
+        public float friction = 0.4f;
+        public float bounciness;
+    }
+}

@@ -1,0 +1,60 @@
+using System;
+using System.IO;
+using QuickGolf.Example;
+using UnityEngine;
+using Xunit;
+
+[assembly: CollectionBehavior(DisableTestParallelization = true)]
+
+namespace QuickGolf.Tests
+{
+    /// <summary>
+    /// A new scene driven by the example's commands, with what it prints kept.
+    /// </summary>
+    public class Play
+    {
+        private readonly StringWriter printed = new StringWriter();
+        private readonly Commands commands;
+
+        public Play(Action<GolfScene> beforeStart = null)
+        {
+            Console.SetOut(printed);
+            Scene = GolfScene.Build();
+            beforeStart?.Invoke(Scene);
+            commands = new Commands(Scene, printed);
+            Scene.Frame();
+        }
+
+        public GolfScene Scene { get; private set; }
+
+        public string Printed { get { return printed.ToString(); } }
+
+        public T Get<T>() { return Scene.Resolve<T>(); }
+
+        public MenuStates Menu { get { return Get<MenuHandler>().State; } }
+
+        public Play Do(params string[] lines)
+        {
+            foreach (string line in lines)
+            {
+                commands.Run(line);
+            }
+            return this;
+        }
+
+        /// <summary>
+        /// An object under the Canvas, active or not, by name or by a path such as "panel/txt".
+        /// </summary>
+        public GameObject Ui(string path)
+        {
+            Transform found = Scene.Canvas;
+            foreach (string name in path.Split('/'))
+            {
+                found = GolfScene.Find(found, name);
+            }
+            return found.gameObject;
+        }
+
+        public static T Setting<T>(object installer, string name) { return Fields.Get<T>(installer, name); }
+    }
+}
