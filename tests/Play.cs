@@ -1,5 +1,6 @@
 using System;
 using System.IO;
+using System.Linq;
 using QuickGolf.Example;
 using UnityEngine;
 using Xunit;
@@ -35,7 +36,7 @@ namespace QuickGolf.Tests
 
         public Play Do(params string[] lines)
         {
-            foreach (string line in lines)
+            foreach (string line in lines.SelectMany(l => l.Split('\n')))
             {
                 commands.Run(line);
             }
