@@ -22,7 +22,6 @@ namespace UnityEngine
         public static void RunFrame(float seconds)
         {
             Frame++;
-            Time.unscaledDeltaTime = seconds;
             Time.deltaTime = seconds * Time.timeScale;
             Time.time += Time.deltaTime;
             foreach (MonoBehaviour mb in Behaviours.ToArray())
@@ -58,7 +57,6 @@ namespace UnityEngine
             Frame = 0;
             Time.time = 0f;
             Time.deltaTime = 0f;
-            Time.unscaledDeltaTime = 0f;
             Time.timeScale = 1f;
             Input.Clear();
             Camera.main = null;
@@ -185,23 +183,16 @@ namespace UnityEngine
     {
         public static float time { get; internal set; }
         public static float deltaTime { get; internal set; }
-        public static float unscaledDeltaTime { get; internal set; }
-        public static float fixedDeltaTime { get; set; } = 0.02f;
         public static float timeScale { get; set; } = 1f;
-        public static int frameCount { get { return EngineLoop.Frame; } }
     }
 
     public enum KeyCode
     {
-        Return = 13,
-        Escape = 27,
-        Space = 32,
-        Mouse0 = 323
+        Escape = 27
     }
 
     public static class Input
     {
-        private static readonly bool[] held = new bool[3];
         private static readonly bool[] down = new bool[3];
         private static readonly bool[] up = new bool[3];
         private static readonly HashSet<KeyCode> keysDown = new HashSet<KeyCode>();
@@ -209,10 +200,9 @@ namespace UnityEngine
         /// <summary>Screen pixels; HOST sets it.</summary>
         public static Vector3 mousePosition { get; set; }
 
-        /// <summary>HOST: sets the held state and the matching down or up edge for this frame.</summary>
+        /// <summary>HOST: sets the matching down or up edge for this frame.</summary>
         public static void SetMouseButton(int button, bool down)
         {
-            held[button] = down;
             (down ? Input.down : up)[button] = true;
         }
 
@@ -222,7 +212,6 @@ namespace UnityEngine
             keysDown.Add(key);
         }
 
-        public static bool GetMouseButton(int button) { return held[button]; }
         public static bool GetMouseButtonDown(int button) { return down[button]; }
         public static bool GetMouseButtonUp(int button) { return up[button]; }
         public static bool GetKeyDown(KeyCode key) { return keysDown.Contains(key); }
@@ -237,7 +226,6 @@ namespace UnityEngine
         internal static void Clear()
         {
             ClearEdges();
-            Array.Clear(held);
             mousePosition = Vector3.zero;
         }
     }
@@ -251,7 +239,6 @@ namespace UnityEngine
     public enum RuntimePlatform
     {
         IPhonePlayer = 8,
-        Android = 11,
         LinuxPlayer = 13
     }
 
@@ -280,7 +267,6 @@ namespace UnityEngine
     public static class Debug
     {
         public static void Log(object message) { Console.Out.WriteLine(message); }
-        public static void LogWarning(object message) { Console.Out.WriteLine("Warning: " + message); }
         public static void LogError(object message) { Console.Out.WriteLine("Error: " + message); }
     }
 }

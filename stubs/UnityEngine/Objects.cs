@@ -136,8 +136,6 @@ namespace UnityEngine
 
         internal readonly List<Component> components = new List<Component>();
 
-        public GameObject() : this("New Game Object") { }
-
         public GameObject(string name)
         {
             this.name = name;
@@ -244,11 +242,6 @@ namespace UnityEngine
         {
             return gameObject.GetComponent<T>();
         }
-
-        public Component GetComponent(Type type)
-        {
-            return gameObject.GetComponent(type);
-        }
     }
 
     public class Behaviour : Component
@@ -272,11 +265,6 @@ namespace UnityEngine
 
     public class ScriptableObject : Object
     {
-        public static T CreateInstance<T>() where T : ScriptableObject
-        {
-            return (T)CreateInstance(typeof(T));
-        }
-
         public static ScriptableObject CreateInstance(Type type)
         {
             return (ScriptableObject)Activator.CreateInstance(type, true);
@@ -316,7 +304,6 @@ namespace UnityEngine
         public Vector3 eulerAngles
         {
             get { return rotation.eulerAngles; }
-            set { rotation = Quaternion.Euler(value.x, value.y, value.z); }
         }
 
         public Vector3 lossyScale
@@ -325,7 +312,6 @@ namespace UnityEngine
         }
 
         public Vector3 right { get { return rotation * Vector3.right; } }
-        public Vector3 up { get { return rotation * Vector3.up; } }
         public int childCount { get { return children.Count; } }
 
         public Transform GetChild(int index)

@@ -3,7 +3,6 @@ namespace UnityEngine
 {
     public enum ForceMode2D
     {
-        Force,
         Impulse
     }
 
@@ -16,9 +15,9 @@ namespace UnityEngine
         public bool simulated { get; set; } = true;
         public bool isKinematic { get; set; }
 
-        public void AddForce(Vector2 force, ForceMode2D mode = ForceMode2D.Force)
+        public void AddForce(Vector2 force, ForceMode2D mode)
         {
-            velocity += force / mass * (mode == ForceMode2D.Impulse ? 1f : Time.fixedDeltaTime);
+            velocity += force / mass;
         }
     }
 
@@ -35,7 +34,6 @@ namespace UnityEngine
 
     public class BoxCollider2D : Collider2D
     {
-        public Vector2 size { get; set; } = new Vector2(1f, 1f);
     }
 
     public class Collision2D

@@ -60,25 +60,15 @@ namespace UnityEngine
 
     public class Material : Object
     {
-        private readonly Dictionary<string, Texture> textures = new Dictionary<string, Texture>();
-
         public Color color { get; set; } = Color.white;
-
-        public Texture mainTexture
-        {
-            get { return textures.GetValueOrDefault("_MainTex"); }
-            set { textures["_MainTex"] = value; }
-        }
 
         public void SetTexture(string name, Texture value)
         {
-            textures[name] = value;
         }
     }
 
     public class Renderer : Component
     {
-        public bool enabled { get; set; } = true;
     }
 
     public class SpriteRenderer : Renderer
@@ -138,11 +128,6 @@ namespace UnityEngine
     public class AudioSource : Behaviour
     {
         public float volume { get; set; } = 1f;
-
-        public void PlayOneShot(AudioClip clip)
-        {
-            PlayOneShot(clip, 1f);
-        }
 
         /// <summary>Prints the clip and how loud it plays (source volume times volumeScale).</summary>
         public void PlayOneShot(AudioClip clip, float volumeScale)

@@ -5,8 +5,6 @@ namespace UnityEngine
 {
     public static class Social
     {
-        public static readonly LocalUser localUser = new LocalUser();
-
         public static void ReportScore(long score, string board, Action<bool> callback)
         {
             NotSignedIn("ReportScore " + score + " " + board, callback);
@@ -35,16 +33,6 @@ namespace UnityEngine
                 callback(false);
             }
         }
-
-        public class LocalUser
-        {
-            public bool authenticated { get { return false; } }
-
-            public void Authenticate(Action<bool> callback)
-            {
-                NotSignedIn("Authenticate", callback);
-            }
-        }
     }
 
     [AttributeUsage(AttributeTargets.Field)]
@@ -71,10 +59,6 @@ namespace UnityEngine
     [AttributeUsage(AttributeTargets.Field, AllowMultiple = true)]
     public sealed class SpaceAttribute : Attribute
     {
-        public SpaceAttribute()
-        {
-        }
-
         public SpaceAttribute(float height)
         {
         }

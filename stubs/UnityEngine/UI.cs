@@ -11,6 +11,5 @@ namespace UnityEngine.UI
     {
         public float fillAmount { get; set; } = 1f;
         public Color color { get; set; } = Color.white;
-        public Sprite sprite { get; set; }
     }
 }

@@ -25,18 +25,6 @@ namespace Zenject
         {
             listeners.Remove(listener);
         }
-
-        public static TDerived operator +(Signal<TDerived> signal, Action listener)
-        {
-            signal.Listen(listener);
-            return (TDerived)signal;
-        }
-
-        public static TDerived operator -(Signal<TDerived> signal, Action listener)
-        {
-            signal.Unlisten(listener);
-            return (TDerived)signal;
-        }
     }
 
     public abstract class Signal<TParam, TDerived> where TDerived : Signal<TParam, TDerived>
