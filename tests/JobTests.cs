@@ -13,16 +13,6 @@ namespace QuickGolf.Tests
     {
         private const string Start = "click";
 
-        private static Play Played(bool isTutorialPassed = true, float windFreq = 0f, int gameOvers = 0)
-        {
-            return new Play(scene =>
-            {
-                PrefsCenter.IsTutorialPassed = isTutorialPassed;
-                PrefsCenter.GameOversCount = gameOvers;
-                Fields.Set(Play.Setting<WindSpeedGenerator.Settings>(scene.GameSettings, "windSpeed"), "windFreq", windFreq);
-            });
-        }
-
         private static string Shown(Play play, string name)
         {
             GameObject obj = play.Ui(name);
@@ -47,7 +37,7 @@ namespace QuickGolf.Tests
         [Fact]
         public void TapToStartShowsTheBallOnTheTee()
         {
-            Play play = Played();
+            Play play = Play.Played();
             Assert.False(play.Scene.Ball.activeSelf);
             play.Do("frames 5");
             Assert.Equal(MenuStates.TapToStart, play.Menu);
@@ -62,7 +52,7 @@ namespace QuickGolf.Tests
         [Fact]
         public void TutorialShowsUntilTheFirstShotIsReleased()
         {
-            Play play = Played(isTutorialPassed: false).Do(Start);
+            Play play = Play.Played(isTutorialPassed: false).Do(Start);
             Assert.Equal(MenuStates.Tutorial, play.Menu);
             Assert.True(play.Ui("tutorRotateAndPower").activeSelf);
 
@@ -78,7 +68,7 @@ namespace QuickGolf.Tests
         [Fact]
         public void AimAndShootPunchesTheBallTowardsTheCursor()
         {
-            Play play = Played().Do(Start);
+            Play play = Play.Played().Do(Start);
             PunchCursor cursor = play.Get<PunchCursor>();
             float angle = cursor.PunchDirHolder.eulerAngles.z;
             play.Do("frames 10");
@@ -118,7 +108,7 @@ namespace QuickGolf.Tests
         [Fact]
         public void WindBlowsOnANewSpotAndStopsAtGameOver()
         {
-            Play play = Played(windFreq: 1f).Do(Start);
+            Play play = Play.Played(windFreq: 1f).Do(Start);
             int speed = play.Get<WindSpeedGenerator>().CurrWindSpeed;
             Transform part = GameObject.Find("WindHolder").transform.GetChild(0);
             Vector3 partPos = part.localPosition;
@@ -137,7 +127,7 @@ namespace QuickGolf.Tests
         [Fact]
         public void ClockRunsOutIntoTimeIsUpAndGameOver()
         {
-            Play play = Played().Do(Start, "wait 5");
+            Play play = Play.Played().Do(Start, "wait 5");
             Assert.Equal(0.5f, play.Ui("indicator").GetComponent<Image>().fillAmount, 1);
 
             play.Do("wait 5.1");
@@ -151,7 +141,7 @@ namespace QuickGolf.Tests
         [Fact]
         public void CoinTouchedHidesAndPays()
         {
-            Play play = Played().Do(Start, "down", "wait 0.2", "up", "trigger Coin 1.1");
+            Play play = Play.Played().Do(Start, "down", "wait 0.2", "up", "trigger Coin 1.1");
             LevelsManager.Coin coin = play.Get<LevelsManager>().CurrentLevel.Coins[0];
 
             Assert.False(coin.CoinTrans.gameObject.activeSelf);
@@ -163,7 +153,7 @@ namespace QuickGolf.Tests
         [Fact]
         public void HoleMovesToTheNextLevelAndPaysTheChipIn()
         {
-            Play play = Played().Do(Start, "down", "wait 0.2", "up", "wait 0.1", "hit Flag");
+            Play play = Play.Played().Do(Start, "down", "wait 0.2", "up", "wait 0.1", "hit Flag");
             Assert.Equal(5, PrefsCenter.CoinsCount);
             Assert.Equal("+5", GameObject.Find("TxtCoinsExtra").GetComponent<TextMesh>().text);
 
@@ -183,7 +173,7 @@ namespace QuickGolf.Tests
         [Fact]
         public void OutOfBoundsStopsTheBallAndEndsTheGame()
         {
-            Play play = Played().Do(Start, "down", "wait 0.2", "up", "trigger BoundRight");
+            Play play = Play.Played().Do(Start, "down", "wait 0.2", "up", "trigger BoundRight");
 
             Assert.False(play.Get<Ball>().RigidBall.simulated);
             Assert.Equal("Out of bounds", Shown(play, "txtGameState"));
@@ -194,7 +184,7 @@ namespace QuickGolf.Tests
         [Fact]
         public void GameOverBurstsTheBallThenShowsTheMenu()
         {
-            Play play = Played().Do(Start, "down", "wait 0.2", "up", "trigger BoundLeft");
+            Play play = Play.Played().Do(Start, "down", "wait 0.2", "up", "trigger BoundLeft");
             GameObject hurt = GameObject.Find("Hurt");
 
             Assert.False(play.Scene.Ball.activeSelf);
@@ -211,7 +201,7 @@ namespace QuickGolf.Tests
         [Fact]
         public void CloseButtonEndsTheGameAtOnce()
         {
-            Play play = Played().Do(Start, "press MenuEvent BtnClose");
+            Play play = Play.Played().Do(Start, "press MenuEvent BtnClose");
 
             Assert.Equal(MenuStates.GameOver, play.Menu);
             Assert.True(play.Ui("panelGameOver").activeSelf);
@@ -222,7 +212,7 @@ namespace QuickGolf.Tests
         [Fact]
         public void GameOverMenuShowsCountsAndItsButtonsWork()
         {
-            Play play = Played().Do(Start, "press MenuEvent BtnClose");
+            Play play = Play.Played().Do(Start, "press MenuEvent BtnClose");
             Assert.Equal("1", Shown(play, "txtLevel"));
             Assert.Equal("0", Shown(play, "panelGameOver/txtCoins"));
 
@@ -242,7 +232,7 @@ namespace QuickGolf.Tests
         [Fact]
         public void GiftGivesRandomCoinsThroughTheEarnCoinsPopup()
         {
-            Play play = Played(gameOvers: 3).Do(Start, "press MenuEvent BtnClose");
+            Play play = Play.Played(gameOvers: 3).Do(Start, "press MenuEvent BtnClose");
             Assert.True(play.Ui("btnGift").activeSelf);
 
             play.Do("press MenuEvent BtnGift", "press MenuEvent GiftOpen");
@@ -259,7 +249,7 @@ namespace QuickGolf.Tests
         [Fact]
         public void VideoButtonsWorkButNoRewardComes()
         {
-            Play play = Played(gameOvers: 2).Do(Start, "press MenuEvent BtnClose");
+            Play play = Play.Played(gameOvers: 2).Do(Start, "press MenuEvent BtnClose");
             Assert.True(play.Ui("btnRewVideo").activeSelf);
             play.Do("press MenuEvent BtnCoins4RewVideo");
             Assert.Equal(3, PrefsCenter.RewVideoCount);
@@ -276,7 +266,7 @@ namespace QuickGolf.Tests
         [Fact]
         public void RateUsYesOpensTheStoreThenTheMenu()
         {
-            Play play = Played(gameOvers: 1).Do(Start, "down", "up", "trigger BoundLeft", "wait 1.5");
+            Play play = Play.Played(gameOvers: 1).Do(Start, "down", "up", "trigger BoundLeft", "wait 1.5");
             Assert.Equal(MenuStates.RateUs, play.Menu);
             Assert.True(play.Ui("popupRateUs").activeSelf);
 
@@ -288,7 +278,7 @@ namespace QuickGolf.Tests
         [Fact]
         public void ThemesShopBuysAndAppliesATheme()
         {
-            Play play = Played().Do(Start, "press MenuEvent BtnClose", "press MenuEvent BtnThemeshow");
+            Play play = Play.Played().Do(Start, "press MenuEvent BtnClose", "press MenuEvent BtnThemeshow");
             Transform holder = play.Ui("holder").transform;
             Assert.Equal(6, holder.childCount);
             Assert.Equal("owned", GolfScene.Find(holder.GetChild(0), "TxtPrice").GetComponent<Text>().text);
@@ -312,7 +302,7 @@ namespace QuickGolf.Tests
         [Fact]
         public void EscapePausesWithTheExitPopup()
         {
-            Play play = Played().Do(Start, "key Escape");
+            Play play = Play.Played().Do(Start, "key Escape");
             Assert.Equal(0f, Time.timeScale);
             Assert.True(play.Ui("ExitPopUp").activeSelf);
             play.Do("down", "up");
@@ -331,7 +321,7 @@ namespace QuickGolf.Tests
         [Fact]
         public void EventsAndTestHooksReachTheirStates()
         {
-            Play play = Played().Do(Start);
+            Play play = Play.Played().Do(Start);
             MenuTestEvent.ThemeShow();
             Assert.Equal(MenuStates.ThemeShow, play.Menu);
             MenuTestEvent.EarnCoins(7);
@@ -383,7 +373,7 @@ namespace QuickGolf.Tests
         [Fact]
         public void TrailEmitsInFlightAndStaysAtTheHole()
         {
-            Play play = Played().Do(Start, "down", "wait 0.2", "up", "ball -5 0", "ball -3 1");
+            Play play = Play.Played().Do(Start, "down", "wait 0.2", "up", "ball -5 0", "ball -3 1");
             TrailMaker trail = play.Get<Ball>().Trails;
             Assert.True(trail.emit);
             Assert.Same(play.Scene.Ball.transform, trail.transform.parent);

@@ -26,6 +26,20 @@ namespace QuickGolf.Tests
             Scene.Frame();
         }
 
+        /// <summary>
+        /// A scene whose player has these counts already, with wind only at that frequency.
+        /// </summary>
+        public static Play Played(bool isTutorialPassed = true, float windFreq = 0f, int gameOvers = 0, bool isRateUs = false)
+        {
+            return new Play(scene =>
+            {
+                PrefsCenter.IsTutorialPassed = isTutorialPassed;
+                PrefsCenter.GameOversCount = gameOvers;
+                PrefsCenter.IsRateUs = isRateUs;
+                Fields.Set(Setting<WindSpeedGenerator.Settings>(scene.GameSettings, "windSpeed"), "windFreq", windFreq);
+            });
+        }
+
         public GolfScene Scene { get; private set; }
 
         public string Printed { get { return printed.ToString(); } }

@@ -14,17 +14,6 @@ namespace QuickGolf.Tests
         private const string Shot = "down\nwait 0.2\nup\nwait 0.1";
         private const string OutAndMenus = "trigger BoundLeft\nwait 1.5";
 
-        private static Play Played(int gameOvers = 0, bool isRateUs = false)
-        {
-            return new Play(scene =>
-            {
-                PrefsCenter.IsTutorialPassed = true;
-                PrefsCenter.GameOversCount = gameOvers;
-                PrefsCenter.IsRateUs = isRateUs;
-                Fields.Set(Play.Setting<WindSpeedGenerator.Settings>(scene.GameSettings, "windSpeed"), "windFreq", 0f);
-            });
-        }
-
         private static int Count(Play play, string text)
         {
             return Regex.Matches(play.Printed, Regex.Escape(text)).Count;
@@ -33,7 +22,7 @@ namespace QuickGolf.Tests
         [Fact]
         public void RateUsComesOnceAndOnlyAfterShowAfterGameOvers()
         {
-            Play play = Played().Do("click", Shot, OutAndMenus);
+            Play play = Play.Played().Do("click", Shot, OutAndMenus);
             Assert.Equal(MenuStates.GameOver, play.Menu);
 
             play.Do("press MenuEvent BtnRestart", Shot, OutAndMenus);
@@ -49,7 +38,7 @@ namespace QuickGolf.Tests
         [Fact]
         public void InterstitialComesEveryInterAdChanceGameOvers()
         {
-            Play play = Played().Do("click");
+            Play play = Play.Played().Do("click");
             for (int i = 0; i < 3; i++)
             {
                 play.Do("press MenuEvent BtnClose", "press MenuEvent BtnRestart");
@@ -62,7 +51,7 @@ namespace QuickGolf.Tests
         [Fact]
         public void ReviveIsOfferedOnlyWithAnAdReady()
         {
-            Play play = Played(isRateUs: true).Do("click", Shot, "trigger LevelCompleteCollider", "wait 2.6", Shot);
+            Play play = Play.Played(isRateUs: true).Do("click", Shot, "trigger LevelCompleteCollider", "wait 2.6", Shot);
             PrefsCenter.GameOversCount = 5;
             play.Do(OutAndMenus);
             Assert.Equal(2, play.Get<GameController>().LevelScore);
@@ -72,7 +61,7 @@ namespace QuickGolf.Tests
         [Fact]
         public void ChipInCoinsOnlyBeforeTheGroundIsTouched()
         {
-            Play play = Played().Do("click", Shot, "hit Ground", "hit Flag");
+            Play play = Play.Played().Do("click", Shot, "hit Ground", "hit Flag");
             Assert.Equal(0, PrefsCenter.CoinsCount);
             Assert.Null(GameObject.Find("ExtraCoins"));
             Assert.False(play.Get<LevelsManager>().CurrentLevel.Flag.enabled);
@@ -85,7 +74,7 @@ namespace QuickGolf.Tests
         [Fact]
         public void FallSoundOnlyAwayFromTheTeeAndNotTwiceAtOnce()
         {
-            Play play = Played().Do("click", Shot, "hit Ground", "leave Ground");
+            Play play = Play.Played().Do("click", Shot, "hit Ground", "leave Ground");
             Assert.Equal(0, Count(play, "sound: fallSound"));
 
             play.Get<Ball>().RigidBall.velocity = new Vector2(1, -4);
@@ -106,7 +95,7 @@ namespace QuickGolf.Tests
         [Fact]
         public void GiftAndVideoButtonsWaitForTheirCountsAndForBonuses()
         {
-            Play play = Played(gameOvers: 1).Do("click", "press MenuEvent BtnClose");
+            Play play = Play.Played(gameOvers: 1).Do("click", "press MenuEvent BtnClose");
             Assert.False(play.Ui("btnGift").activeSelf);
             Assert.False(play.Ui("btnRewVideo").activeSelf);
 
@@ -135,7 +124,7 @@ namespace QuickGolf.Tests
         [Fact]
         public void LevelsWrapAroundAndAreReadiedWithOrWithoutCoins()
         {
-            Play play = Played();
+            Play play = Play.Played();
             LevelsManager levels = play.Get<LevelsManager>();
             LevelsManager.Level first = levels.CurrentLevel;
             first.Flag.enabled = false;
