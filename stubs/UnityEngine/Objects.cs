@@ -97,35 +97,8 @@ namespace UnityEngine
 
         private static object Remap(object value, Dictionary<object, object> map)
         {
-            if (value == null)
-            {
-                return null;
-            }
             object clone;
-            if (map.TryGetValue(value, out clone))
-            {
-                return clone;
-            }
-            Type type = value.GetType();
-            if (value is Array array && typeof(Object).IsAssignableFrom(type.GetElementType()))
-            {
-                var copy = (Array)array.Clone();
-                for (int i = 0; i < copy.Length; i++)
-                {
-                    copy.SetValue(Remap(array.GetValue(i), map), i);
-                }
-                return copy;
-            }
-            if (value is IList list && type.IsGenericType && typeof(Object).IsAssignableFrom(type.GetGenericArguments()[0]))
-            {
-                var copy = (IList)Activator.CreateInstance(type);
-                foreach (object item in list)
-                {
-                    copy.Add(Remap(item, map));
-                }
-                return copy;
-            }
-            return value;
+            return value != null && map.TryGetValue(value, out clone) ? clone : value;
         }
     }
 
