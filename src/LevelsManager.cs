@@ -94,6 +94,7 @@ namespace QuickGolf
             {
                 foreach (Coin coin in level.Coins)
                 {
+                    coin.Value = Tools.RandomInt(CoinMin, CoinMax + 1);
                     coin.CoinTrans.gameObject.SetActive(true);
                 }
             }

@@ -12,8 +12,10 @@ namespace Cyvalin.BallTrajectory
         private float power = 3f;
 
         private Vector3 pullStartPoint;
+        private Vector3 pressPoint;
         private bool isPulling;
 
+        /// <summary>Where the pull's trajectory is drawn from; this stand-in draws none.</summary>
         public void SetPosPullStartPoint(Vector3 position)
         {
             pullStartPoint = position;
@@ -24,12 +26,13 @@ namespace Cyvalin.BallTrajectory
             if (Input.GetMouseButtonDown(0))
             {
                 isPulling = true;
+                pressPoint = Camera.main.ScreenToWorldPoint(Input.mousePosition);
             }
             if (isPulling && Input.GetMouseButtonUp(0))
             {
                 isPulling = false;
                 Vector3 releasePoint = Camera.main.ScreenToWorldPoint(Input.mousePosition);
-                Vector3 pull = pullStartPoint - releasePoint;
+                Vector3 pull = pressPoint - releasePoint;
                 Vector2 velocity = new Vector2(pull.x, pull.y) * power;
                 if (OnThrowBall != null)
                 {

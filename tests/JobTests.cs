@@ -95,14 +95,17 @@ namespace QuickGolf.Tests
                 Fields.Set(Play.Setting<GameController.Settings>(scene.GameSettings, "gameController"), "ballCtrlType", BallCtrlTypes.Pull);
                 Fields.Set(Play.Setting<WindSpeedGenerator.Settings>(scene.GameSettings, "windSpeed"), "windFreq", 1f);
             });
-            play.Do(Start, "frames 2", "down", "mouse 672 396", "up");
+            play.Do(Start, "frames 2", "mouse 288 276", "down", "mouse 96 156", "up");
+            play.Do("ball 6.8 -1", "hit Ground", "trigger LevelCompleteCollider", "wait 2.6", "frames 2");
+            Assert.Equal(23f, play.Get<Ball>().Position.x, 3);
+            play.Do("mouse 288 276", "down", "mouse 1248 456", "up");
 
-            // The ball is at (-7, -2.75); the release point (672, 396) is (-3, -1.5) in the world.
+            // On level 2 the press is on the ball at (23, -2.75); the release point is (33, -0.875) in the world.
             float wind = play.Get<WindSpeedGenerator>().AddToVelocity;
             Vector2 velocity = play.Get<Ball>().RigidBall.velocity;
             Assert.NotEqual(0f, wind);
-            Assert.Equal(-4f * 3 + wind, velocity.x, 3);
-            Assert.Equal(-1.25f * 3 + wind, velocity.y, 3);
+            Assert.Equal(-10f * 3 + wind, velocity.x, 3);
+            Assert.Equal(-1.875f * 3 + wind, velocity.y, 3);
         }
 
         [Fact]
@@ -287,16 +290,21 @@ namespace QuickGolf.Tests
             Assert.True(GameObject.Find("NoCoinPopUp") != null);
             Assert.Equal("normal", PrefsCenter.CurrentTheme);
 
-            PrefsCenter.CoinsCount = 150;
-            play.Do("press OnBackEvent hideNoCoin", "press desert BtnSelect");
+            PrefsCenter.CoinsCount = 550;
+            play.Do("press OnBackEvent hideNoCoin", "press harbor BtnSelect");
             Assert.Equal(50, PrefsCenter.CoinsCount);
-            Assert.Equal("desert", PrefsCenter.CurrentTheme);
-            Assert.Equal("owned", GolfScene.Find(GolfScene.Find(holder, "desert"), "TxtPrice").GetComponent<Text>().text);
-            Assert.Equal(4, play.Get<LevelsManager>().CoinMax);
-            Assert.Equal("desert", play.Get<Ball>().ColliderBall.sharedMaterial.name);
+            Assert.Equal("harbor", PrefsCenter.CurrentTheme);
+            Assert.Equal("owned", GolfScene.Find(GolfScene.Find(holder, "harbor"), "TxtPrice").GetComponent<Text>().text);
+            Assert.Equal("harbor", play.Get<Ball>().ColliderBall.sharedMaterial.name);
 
             play.Do("press MenuEvent BtnThemeBack");
             Assert.Equal(MenuStates.GameOver, play.Menu);
+
+            // Coins worth 0 show whether the restart gives them new values from harbor's range (3 to 6).
+            LevelsManager.Coin[] coins = play.Get<LevelsManager>().CurrentLevel.Coins;
+            foreach (LevelsManager.Coin coin in coins) { coin.Value = 0; }
+            play.Do("press MenuEvent BtnRestart");
+            Assert.All(coins, coin => Assert.InRange(coin.Value, 3, 6));
         }
 
         [Fact]
