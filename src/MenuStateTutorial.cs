@@ -23,7 +23,6 @@ namespace QuickGolf
         private readonly SceneObjSettings scSettings;
         private readonly BallCtrlTypes type;
         private bool isPressed;
-        private bool isPassed;
 
         public MenuStateTutorial(MenuHandler menuHandler, SceneObjSettings scSettings,
             BallCtrlTypes type = BallCtrlTypes.RotateAndPower) : base(menuHandler)
@@ -42,9 +41,8 @@ namespace QuickGolf
         {
             // Only a release after a press made here counts, so the tap that started the game does not.
             if (Input.GetMouseButtonDown(0)) isPressed = true;
-            if (isPassed || !isPressed || !Input.GetMouseButtonUp(0)) return;
+            if (!isPressed || !Input.GetMouseButtonUp(0)) return;
 
-            isPassed = true;
             PrefsCenter.IsTutorialPassed = true;
             menuHandler.ChangeState(MenuStates.InGameTimer);
         }

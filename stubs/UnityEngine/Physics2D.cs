@@ -23,7 +23,6 @@ namespace UnityEngine
 
     public class Collider2D : Behaviour
     {
-        public bool isTrigger { get; set; }
         public PhysicsMaterial2D sharedMaterial { get; set; }
     }
 
