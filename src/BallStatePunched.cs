@@ -200,7 +200,7 @@ namespace QuickGolf
                 GameEvent.OnLevelComplete(this.isGroundTouch);
                 this.ball.Trails.emit = false;
                 this.ball.Trails.transform.parent = null;
-                
+                this.ball.ColliderBall.sharedMaterial = this.settings.BallMatInHole;
             }
             else if(other.name == this.settings.NameBoundLeft || other.name == this.settings.NameBoundRight)
             {
@@ -228,8 +228,6 @@ namespace QuickGolf
                     Debug.LogError("Don't find a coin");
                 }
             }
-
-            this.ball.ColliderBall.sharedMaterial = this.settings.BallMatInHole;
         }
 
         public override void OnCollisionEnter2D(Collision2D other)

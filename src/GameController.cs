@@ -67,7 +67,6 @@ namespace QuickGolf
             if (PrefsCenter.Sessions == 0)
             {
                 PrefsCenter.IsSoundOn = true;
-                PrefsCenter.Sessions++;
             }
             PrefsCenter.Sessions++;
 

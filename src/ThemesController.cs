@@ -142,6 +142,10 @@ namespace QuickGolf
 
 		public void Dispose()
 		{
+			GameEvent.OnRestartGame -= Reload;
+			GameEvent.OnRestartLevel -= Reload;
+			GameEvent.OnNewSpot -= Reload;
+			MenuEvent.OnThemeChange -= SetTheme;
 			signalThemeSelect -= SetTheme;
 		}
 

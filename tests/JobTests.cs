@@ -32,6 +32,13 @@ namespace QuickGolf.Tests
             Assert.Same(play.Scene.Resolve<LevelsManager>().CurrentLevel.LevelObj, GameObject.Find("Level1").transform);
             Assert.Equal(20f / Camera.main.aspect / 2, Camera.main.orthographicSize, 3);
             Assert.True(PrefsCenter.IsSoundOn);
+
+            // Once the scene ends, a restart leaves its ball alone.
+            Ball ball = play.Get<Ball>();
+            ball.ColliderBall.sharedMaterial = null;
+            EngineLoop.Reset();
+            GameEvent.OnRestartGame();
+            Assert.Null(ball.ColliderBall.sharedMaterial);
         }
 
         [Fact]
@@ -151,6 +158,7 @@ namespace QuickGolf.Tests
             Assert.InRange(coin.Value, 1, 3);
             Assert.Equal(coin.Value, PrefsCenter.CoinsCount);
             Assert.Contains("sound: coinSound", play.Printed);
+            Assert.Equal("normal", play.Get<Ball>().ColliderBall.sharedMaterial.name);
         }
 
         [Fact]
