@@ -32,7 +32,7 @@ namespace QuickGolf
 			InterstitialRequest();
 		}
 
-		public void AdmobShowinterstitial()
+		public void AdmobShowInterstitial()
 		{
 		}
 

@@ -130,7 +130,7 @@ namespace QuickGolf
             private float linearDrug = 0.4f;
 
             public float PunchForce { get { return this.punchForce; } }
-            public float LinearDrug { get { return this.linearDrug; } }
+            public float LinearDrag { get { return this.linearDrug; } }
             public AudioClipHolder PunchSound { get { return this.punchSound; } }
             public AudioClipHolder HoleInOneSound { get { return this.holeInOne; } }
             public AudioClipHolder ChipInSound { get { return this.chipInSound; } }
@@ -163,10 +163,10 @@ namespace QuickGolf
             switch (this.ballCtrlType)
             {
                 case BallCtrlTypes.RotateAndPower:
-                    Vector2 vectorVelocity = (this.punchCursor.LastCursotDot.position - this.ball.Position).normalized;
+                    Vector2 vectorVelocity = (this.punchCursor.LastCursorDot.position - this.ball.Position).normalized;
                     float angle = Mathf.Atan2(vectorVelocity.y, vectorVelocity.x) * Mathf.Rad2Deg;
                     this.ball.TransBall.rotation = Quaternion.Euler(0, 0, angle);
-                    this.ball.RigidBall.drag = this.settings.LinearDrug;
+                    this.ball.RigidBall.drag = this.settings.LinearDrag;
                     this.ball.RigidBall.AddForce(this.ball.TransBall.right * this.settings.PunchForce * this.punchCursor.PowerCoeff,ForceMode2D.Impulse);
                     break;
                 case BallCtrlTypes.Pull:

@@ -307,7 +307,7 @@ namespace QuickGolf
             auPlayer.Play(menuHandler.AudioSource, settings.ClipGameOver);
             state = GameStates.GameOver;
 
-            asyncProcessor.StartCoroutine(WaitAndBeforGameOverMenus(settings.DurTxtState));
+            asyncProcessor.StartCoroutine(WaitAndBeforeGameOverMenus(settings.DurTxtState));
         }
 
         private void TimeUp()
@@ -316,10 +316,10 @@ namespace QuickGolf
             auPlayer.Play(menuHandler.AudioSource, settings.ClipGameOver);
             state = GameStates.GameOver;
 
-            asyncProcessor.StartCoroutine(WaitAndBeforGameOverMenus(settings.DurTxtState));
+            asyncProcessor.StartCoroutine(WaitAndBeforeGameOverMenus(settings.DurTxtState));
         }
 
-        private IEnumerator WaitAndBeforGameOverMenus(float waitTime)
+        private IEnumerator WaitAndBeforeGameOverMenus(float waitTime)
         {
             yield return new WaitForSeconds(waitTime);
 
@@ -369,7 +369,7 @@ namespace QuickGolf
             int passedGamesCount = Mathf.Abs(PrefsCenter.GameOversCount - interAdCount);
             if (passedGamesCount >= InitDataObj.Ads.interAdChance)
             {
-                AdsCtrl.GetInstance().AdmobShowinterstitial();
+                AdsCtrl.GetInstance().AdmobShowInterstitial();
                 interAdCount = PrefsCenter.GameOversCount;
             }
         }
@@ -377,7 +377,7 @@ namespace QuickGolf
         private void InterstitialAdShowTest()
         {
             Debug.Log(ExtensionMethods.StrColored("InterstitialAdShowTest", DebugColors.lime));
-            AdsCtrl.GetInstance().AdmobShowinterstitial();
+            AdsCtrl.GetInstance().AdmobShowInterstitial();
         }
 
 

@@ -48,7 +48,7 @@ namespace QuickGolf
 
 		public PunchStates CurrentState { get { return currentState; } }
 
-		public Transform LastCursotDot { get { return lastCursorDot; } }
+		public Transform LastCursorDot { get { return lastCursorDot; } }
 
 		public float DotOpacity { get { return settings.DotOpacity; } }
 

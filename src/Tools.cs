@@ -26,7 +26,7 @@ public class Tools
     /// gives 33. A part at or above the whole gives 100, and that check also keeps a zero aFrom out
     /// of the division.
     /// </summary>
-    public static int GetPrecentage(int aFrom,int bPart)
+    public static int GetPercentage(int aFrom,int bPart)
     {
         float from = aFrom;
         float part = bPart;

@@ -82,7 +82,7 @@ namespace QuickGolf.Tests
             Assert.NotEqual(angle, cursor.PunchDirHolder.eulerAngles.z);
 
             play.Do("down", "wait 0.35");
-            Vector2 aim = (cursor.LastCursotDot.position - play.Get<Ball>().Position).normalized;
+            Vector2 aim = (cursor.LastCursorDot.position - play.Get<Ball>().Position).normalized;
             play.Do("up");
 
             Vector2 velocity = play.Get<Ball>().RigidBall.velocity;
@@ -368,7 +368,7 @@ namespace QuickGolf.Tests
             Transform b = new GameObject("b").transform;
             b.position = new Vector3(1, 3, 0);
 
-            Assert.Equal(25, Tools.GetPrecentage(200, 50));
+            Assert.Equal(25, Tools.GetPercentage(200, 50));
             Assert.Equal("c", Tools.After("a/b/c", "/"));
             Assert.Equal("x", Tools.Between("[x]", "[", "]"));
             Assert.Equal(new Vector2(0, -1), Tools.FindEdge(a, EdgesTypes.LeftBottom));

@@ -159,9 +159,9 @@ namespace QuickGolf.Tests
         public void ToolsRulesAtTheirEdges()
         {
             EngineLoop.Reset();
-            Assert.Equal(33, Tools.GetPrecentage(3, 1));
-            Assert.Equal(100, Tools.GetPrecentage(5, 5));
-            Assert.Equal(100, Tools.GetPrecentage(0, 0));
+            Assert.Equal(33, Tools.GetPercentage(3, 1));
+            Assert.Equal(100, Tools.GetPercentage(5, 5));
+            Assert.Equal(100, Tools.GetPercentage(0, 0));
             Assert.Equal("", Tools.After("a/b/", "/"));
             Assert.Equal("", Tools.After("abc", "/"));
             Assert.Equal("", Tools.Between("x]", "[", "]"));
