@@ -96,7 +96,7 @@ namespace QuickGolf
 
         public void Initialize()
         {
-            TxtLevelNumb.text = string.Empty + (1);
+            TxtLevelNumb.text = string.Empty + 1;
 
             sceneSettings.WindArrowHolder.SetActive(false);
 

@@ -51,7 +51,7 @@ namespace QuickGolf
 				int setAlphaFlag = 0;
 				for (int i = 0; i < punchDotsCount; i++)
 				{
-					SpriteRenderer sr = punchCursor.CursorDots[i].GetComponent<SpriteRenderer>();
+					SpriteRenderer sr = punchCursor.CursorDots[i];
 					if (sr.color.a != settings.AlphaSelectedCursorDot)
 					{
 						setAlphaFlag++;
@@ -70,7 +70,7 @@ namespace QuickGolf
 				int setAlphaFlag = 0;
 				for (int i = punchDotsCount - 1; i >= 0; i--)
 				{
-					SpriteRenderer sr = punchCursor.CursorDots[i].GetComponent<SpriteRenderer>();
+					SpriteRenderer sr = punchCursor.CursorDots[i];
 					if (sr.color.a != punchCursor.DotOpacity)
 					{
 						setAlphaFlag++;

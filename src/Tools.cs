@@ -223,7 +223,7 @@ public class Tools
     public static T LoadFromRes<T>(string path)
     {
         object obj = Resources.Load(Between(path, Constants._resources, Constants._dot));
-        return (T)Convert.ChangeType(obj, typeof(T));
+        return (T)obj;
     }
 
     public static Sprite LoadSprite(string path)

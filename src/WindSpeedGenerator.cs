@@ -133,7 +133,6 @@ namespace QuickGolf
 			this.async = async;
 			camera = Camera.main.transform;
 			windParts = new WindParticle[settings.QtyWindsParts];
-			var partName = settings.PrefabWindPart.name;
 			for (int i = 0; i < settings.QtyWindsParts; i++)
 			{
 				Transform part = UnityEngine.Object.Instantiate(settings.PrefabWindPart, settings.PrefabWindPart.position, Quaternion.identity);
